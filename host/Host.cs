@@ -175,7 +175,7 @@ public static class Host
         Engine.Frame(frame);
     }
 
-    static IEnumerable<T> Live<T>()
+    public static IEnumerable<T> Live<T>()
     {
         return Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<T>()).Where(c => c != null);
     }

@@ -26,7 +26,6 @@ public class GameTests
     static string Scene() => SceneManager.GetActiveScene().name;
     static GameObject Named(string name) => Engine.objects.First(o => o.name == name);
     static string Label(string name) => Named(name).GetComponent<Text>().text;
-    static T Live<T>() => Engine.objects.Select(o => o.GetComponent<T>()).First(c => c != null);
     static int Clones() => Engine.objects.Count(o => o.name.EndsWith("(Clone)"));
 
     static GameObject Spawned(string prefab)
@@ -152,7 +151,7 @@ public class GameTests
     public void SwipesChangeLanesWithinTheRoad()
     {
         Open("pajarito");
-        Transform player = Live<Move>().transform;
+        Transform player = Host.Live<Move>().First().transform;
         Host.Do("swipe 100");
         Host.Do("swipe 100");
         Host.Do("wait 3");
@@ -185,7 +184,7 @@ public class GameTests
         Spawned("car");
         President.tempo = 30;
         Host.Do("hit auto");
-        Assert.Equal("die", Live<Animator>().state);
+        Assert.Equal("die", Host.Live<Animator>().First().state);
         Assert.Equal(1000, PlayerPrefs.GetFloat("top"));
         Host.Do("wait 0.8");
         Assert.Equal(1, Time.timeScale);
@@ -224,7 +223,7 @@ public class GameTests
         Open("pajarito");
         Transform road = Spawned("road").transform;
         Transform car = Spawned("car").transform;
-        Animator anim = Live<Animator>();
+        Animator anim = Host.Live<Animator>().First();
         foreach ((float tempo, float roadSpeed, float carSpeed, float animSpeed) in new[] { (0f, 8f, 10f, 1f), (20f, 12f, 15f, 1.25f), (40f, 16f, 22f, 2f), (60f, 24f, 30f, 3f) })
         {
             President.tempo = tempo;
@@ -276,11 +275,11 @@ public class GameTests
         Host.Do("click yes");
         Assert.False(Named("oferta").activeSelf);
         Assert.True(Named("tomarRecompensa").activeSelf);
-        logicaAds ads = Live<logicaAds>();
+        logicaAds ads = Host.Live<logicaAds>().First();
         Host.Do("click botonOK");
         Assert.Equal(15, PlayerPrefs.GetInt("coins"));
         Assert.Equal(1, Time.timeScale);
-        Assert.NotSame(ads, Live<logicaAds>());
+        Assert.NotSame(ads, Host.Live<logicaAds>().First());
     }
 
     [Fact]
@@ -296,10 +295,10 @@ public class GameTests
         Assert.Equal(shown + 1, InterstitialAd.shown);
         Assert.Equal(0, PlayerPrefs.GetInt("skip"));
         Host.Do("offline");
-        logicaAds ads = Live<logicaAds>();
+        logicaAds ads = Host.Live<logicaAds>().First();
         Host.Do("click no");
         Assert.True(Named("internetRequerido").activeSelf);
-        Assert.Same(ads, Live<logicaAds>());
+        Assert.Same(ads, Host.Live<logicaAds>().First());
     }
 
     [Fact]
