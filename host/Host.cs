@@ -199,7 +199,7 @@ public static class Host
         }
         screen.Append($"tempo {President.tempo:F2}, nivel {President.nivel}, player {President.player}, timeScale {Time.timeScale}\n");
         screen.Append($"top {PlayerPrefs.GetFloat("top"):F2}, coins {PlayerPrefs.GetInt("coins")}, oferta {PlayerPrefs.GetInt("oferta")}, skip {PlayerPrefs.GetInt("skip")}, ROJO {PlayerPrefs.GetInt("ROJO")}, DORADO {PlayerPrefs.GetInt("DORADO")}\n");
-        screen.Append($"interstitials shown {InterstitialAd.shown}, address opened {Application.openedURL}\n");
+        screen.Append($"interstitials shown {InterstitialAd.shown}, banners {BannerView.onScreen.Count}, address opened {Application.openedURL}\n");
         return screen.ToString();
     }
 }

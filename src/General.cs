@@ -178,9 +178,10 @@ public class General : MonoBehaviour
         {
             Touch touch = Input.GetTouch(0);
 
-            // Touches in the bottom 1/3.2 of the screen are ignored, so taps on buttons there are
-            // not read as swipes. On a 1920-pixel-high screen that is below y = 600.
-            if (touch.position.y > (Screen.height / 3.2))
+            // Touches in the bottom 1/3.2 of the screen are ignored, but for the finger lifting, so
+            // taps on buttons there are not read as swipes. On a 1920-pixel-high screen that is
+            // below y = 600.
+            if (touch.position.y > (Screen.height / 3.2) || touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 switch (touch.phase)
                 {
@@ -196,7 +197,7 @@ public class General : MonoBehaviour
                         slide.gameObject.SetActive(false);
                         
                         // yaEntro lets one drag change the bird only once, until the finger lifts
-                        // and Ended clears it.
+                        // and Ended, or a cancelled touch, clears it.
                         if(yaEntro){break;}
                           yaEntro= true;
 
@@ -211,6 +212,7 @@ public class General : MonoBehaviour
                         }
                         break;
 
+                    case TouchPhase.Canceled:
                     case TouchPhase.Ended:
                         yaEntro= false;
                         break;

@@ -45,6 +45,12 @@ public class Menu : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        // The banner is native and would outlive the scene.
+        bannerAd.Destroy();
+    }
+
     public void iniciar(){
         // Play is refused while offline, so the interstitial step cannot be bypassed.
         if (Application.internetReachability == NetworkReachability.NotReachable){
@@ -94,6 +100,7 @@ public class Menu : MonoBehaviour
     
     private void PedirBideoSkip(){
         interstitialAd = new InterstitialAd(interstitialID);
+        interstitialAd.OnAdClosed += (sender, arg) => ((InterstitialAd)sender).Destroy();
         AdRequest request = new AdRequest.Builder().Build();
         interstitialAd.LoadAd(request);
     }
@@ -113,7 +120,6 @@ public class Menu : MonoBehaviour
     public void ClickMostrarInterstitial()
     {   mostrado=true;
         interstitialAd.Show();
-        interstitialAd.Destroy();
         PedirBideoSkip();
     }
 

@@ -90,7 +90,8 @@ public class Move : MonoBehaviour
                     break;
 
                 case TouchPhase.Moved:
-                    // Only one lane change per swipe; the flag is cleared when the finger lifts.
+                    // Only one lane change per swipe; the flag is cleared when the finger lifts or the
+                    // touch is cancelled.
                     if (!yaEntro)
                     {
                         yaEntro = true;
@@ -119,6 +120,7 @@ public class Move : MonoBehaviour
                     
                     break;
 
+                case TouchPhase.Canceled:
                 case TouchPhase.Ended:
                     yaEntro = false;
                     break;

@@ -55,6 +55,17 @@ public class logicaAds : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        // The reward ad is shared by every load of the scene, so this load's handlers leave with
+        // it, and so does its native banner.
+        rewardAd.OnAdRewarded -= HanddleRewardBasedVideoRewarded;
+        rewardAd.OnAdClosed -= HanddleRewardBasedVideoClosed;
+        if (bannerAd != null){
+            bannerAd.Destroy();
+        }
+    }
+
     
     void Update()
     {
@@ -118,6 +129,7 @@ public class logicaAds : MonoBehaviour
     
     private void PedirBideoSkip(){
         interstitialAd = new InterstitialAd(interstitialID);
+        interstitialAd.OnAdClosed += (sender, arg) => ((InterstitialAd)sender).Destroy();
         AdRequest request = new AdRequest.Builder().Build();
         interstitialAd.LoadAd(request);
     }
@@ -135,12 +147,12 @@ public class logicaAds : MonoBehaviour
 
     
     /// <summary>
-    /// The shown ad is destroyed and a new one requested, so the next call has one to show.
+    /// A new ad is requested at once, so the next call has one to show; the shown one is destroyed
+    /// when it closes.
     /// </summary>
     public void ClickMostrarInterstitial()
     {
         interstitialAd.Show();
-        interstitialAd.Destroy();
         PedirBideoSkip();
     }
 

@@ -208,6 +208,10 @@ namespace UnityEngine
     public static class Engine
     {
         public static List<GameObject> objects = new List<GameObject>();
+        /// <summary>
+        /// What the player does at the end of this frame outside the game, such as closing an ad.
+        /// </summary>
+        internal static Action nextFrame;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
@@ -229,7 +233,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame of the given length: Start of the behaviours not yet started, Update of each
-        /// on an active object, the coroutines, then the destroyed objects leave.
+        /// on an active object, the coroutines, then the destroyed objects leave and the player acts.
         /// </summary>
         public static void Frame(float seconds)
         {
@@ -245,7 +249,23 @@ namespace UnityEngine
                 Call(behaviour, "Update");
             foreach (MonoBehaviour behaviour in live)
                 behaviour.Resume();
-            objects.RemoveAll(o => o.destroyAt <= Time.fixedTime);
+            Remove(o => o.destroyAt <= Time.fixedTime);
+            Action due = nextFrame;
+            nextFrame = null;
+            due?.Invoke();
+        }
+
+        /// <summary>
+        /// The matching objects leave the scene, after their scripts' OnDestroy.
+        /// </summary>
+        internal static void Remove(Func<GameObject, bool> leaving)
+        {
+            foreach (GameObject gameObject in objects.Where(leaving).ToArray())
+            {
+                foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>())
+                    Call(behaviour, "OnDestroy");
+                objects.Remove(gameObject);
+            }
         }
     }
 }

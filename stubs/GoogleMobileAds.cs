@@ -1,6 +1,9 @@
 // Stand-in for the Google Mobile Ads plugin: no network and nothing drawn, only what src/ and the
-// host call. An ad loads at once, and a reward video is watched to its end.
+// host call. An ad loads at once, an interstitial is closed at the end of the frame that shows it,
+// and a reward video is watched to its end.
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -28,6 +31,11 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
+        /// <summary>
+        /// The banners loaded and not yet destroyed, which outlive the scene that made them.
+        /// </summary>
+        public static HashSet<BannerView> onScreen = new HashSet<BannerView>();
+
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
         }
@@ -37,16 +45,24 @@ namespace GoogleMobileAds.Api
         /// </summary>
         public void LoadAd(AdRequest request)
         {
+            onScreen.Add(this);
+        }
+
+        public void Destroy()
+        {
+            onScreen.Remove(this);
         }
     }
 
     public class InterstitialAd
     {
         /// <summary>
-        /// How many interstitials were shown in this run, for the host.
+        /// How many interstitials were seen to their close in this run, for the host.
         /// </summary>
         public static int shown;
         bool loaded;
+
+        public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -57,18 +73,29 @@ namespace GoogleMobileAds.Api
             loaded = true;
         }
 
+        /// <summary>
+        /// The loaded ad is seen to the end of the frame, when the player closes it; one destroyed
+        /// before then is torn down unseen.
+        /// </summary>
         public void Show()
         {
             if (loaded)
             {
-                shown++;
+                Engine.nextFrame += Close;
                 loaded = false;
             }
+        }
+
+        void Close()
+        {
+            shown++;
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
         public void Destroy()
         {
             loaded = false;
+            Engine.nextFrame -= Close;
         }
     }
 

@@ -28,12 +28,12 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active;
 
         /// <summary>
-        /// The objects of the scene now loaded go; the named scene's objects are made, then each
-        /// is woken. They start on the next frame.
+        /// The objects of the scene now loaded go, destroyed; the named scene's objects are made,
+        /// then each is woken. They start on the next frame.
         /// </summary>
         public static void LoadScene(string sceneName)
         {
-            Engine.objects.Clear();
+            Engine.Remove(o => true);
             active = new Scene(sceneName);
             builders[sceneName]();
             foreach (GameObject gameObject in Engine.objects.ToArray())
