@@ -23,11 +23,11 @@ public class General : MonoBehaviour
 
     bool pjPermitido;
     /// <summary>
-    /// Odd cases set a and even cases set b. Since selection moves one step at a time, every step
-    /// flips parity, so each change redraws the birds exactly once.
+    /// Odd cases set imparMostrado and even cases set parMostrado. Since selection moves one step
+    /// at a time, every step flips parity, so each change redraws the birds exactly once.
     /// </summary>
-    bool a;
-    bool b;
+    bool imparMostrado;
+    bool parMostrado;
     bool yaEntro;
 
     Vector2 direction;
@@ -66,10 +66,10 @@ public class General : MonoBehaviour
             case 1:
                 
                 nivelPermitido(true);
-                if (!a){
+                if (!imparMostrado){
                     desactivarTodosLosPajarosMenosEl(1);
-                    a = true;
-                    b = false;
+                    imparMostrado = true;
+                    parMostrado = false;
                 }
                 break;
             case 2:
@@ -81,10 +81,10 @@ public class General : MonoBehaviour
                     nivelPermitido(false);
                     Unlocks.text = "Unlocks at " + nivelesGanarPajaros[2];
                 }
-                if (!b){ 
+                if (!parMostrado){ 
                     desactivarTodosLosPajarosMenosEl(2);
-                    b = true;
-                    a = false;
+                    parMostrado = true;
+                    imparMostrado = false;
                 }
                 break;
             case 3:
@@ -98,10 +98,10 @@ public class General : MonoBehaviour
                     Unlocks.text = "Unlocks at " + nivelesGanarPajaros[3];
                     Unlocks.color = Color.white;
                 }
-                if (!a){
+                if (!imparMostrado){
                     desactivarTodosLosPajarosMenosEl(3);
-                    a = true;
-                    b = false;
+                    imparMostrado = true;
+                    parMostrado = false;
                 }
                 break;
             case 4:
@@ -118,10 +118,10 @@ public class General : MonoBehaviour
                     Unlocks.text = precioPorPajaroRojo + " coins";
                     Unlocks.color = Color.yellow;
                 }
-                if (!b){
+                if (!parMostrado){
                     desactivarTodosLosPajarosMenosEl(4);
-                    b = true;
-                    a = false;
+                    parMostrado = true;
+                    imparMostrado = false;
                 }
                 break;
             case 5:
@@ -138,10 +138,10 @@ public class General : MonoBehaviour
                     Unlocks.text = "Unlocks at " + nivelesGanarPajaros[5];
                     Unlocks.color = Color.white;
                 }
-                if (!a){ 
+                if (!imparMostrado){ 
                     desactivarTodosLosPajarosMenosEl(5);
-                    a = true;
-                    b = false;
+                    imparMostrado = true;
+                    parMostrado = false;
                 }
                 break;
             case 6:
@@ -159,10 +159,10 @@ public class General : MonoBehaviour
                     Unlocks.text = precioPorPajaroDorado + " coins";
                    
                 }
-                if (!b){ 
+                if (!parMostrado){ 
                     desactivarTodosLosPajarosMenosEl(6);
-                    a = false;
-                    b = true;
+                    imparMostrado = false;
+                    parMostrado = true;
                 }
                 break;
     
@@ -267,8 +267,8 @@ public class General : MonoBehaviour
     /// <summary>
     /// Shows or hides the lock and the label. pjPermitido is what irAMenu checks.
     /// </summary>
-    public void nivelPermitido(bool booleano){
-        if(booleano){
+    public void nivelPermitido(bool permitido){
+        if(permitido){
             candado.gameObject.SetActive(false);
             pjPermitido=true;
             Unlocks.gameObject.SetActive(false);
