@@ -243,9 +243,8 @@ public class General : MonoBehaviour
     /// price of 100, 100 coins fail and 101 coins leave 1.
     /// </summary>
     public void comprar(){
-        int player = President.player;
         int coinsTotales = PlayerPrefs.GetInt("coins");
-        if (player == 4){
+        if (President.player == 4){
             if (precioPorPajaroRojo < coinsTotales){
                 print("llego!");
                 coinsTotales = coinsTotales - precioPorPajaroRojo;

@@ -163,8 +163,6 @@ public class logicaAds : MonoBehaviour
     }
     public void HanddleRewardBasedVideoRewarded(object sender, Reward arg)
     {
-        string type = arg.Type;
-        double amount = arg.Amount;
         // Only records that the reward was earned. Update then swaps the offer for the claim
         // panel.
         vioElComercial = true;
